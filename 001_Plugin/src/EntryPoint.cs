@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Awesome.Iiko.ViewSession;
+using Plugin.Ixtano;
+using Plugin.Extension;
+using Resto.Front.Api;
+using Resto.Front.Api.Attributes;
+using Sentry.Serilog;
+using Serilog;
+using Serilog.Events;
+using ILogger = Serilog.ILogger;
+using PluginContext = Resto.Front.Api.PluginContext;
+
+namespace Plugin
+{
+    [PluginLicenseModuleId(21016318)]
+    public sealed class EntryPoint : IFrontPlugin
+    {
+        /// <summary>
+        /// A stack, so subscriptions are released in reverse order of creation: the last one added
+        /// is disposed first.
+        /// </summary>
+        readonly Stack<IDisposable> subscriptions;
+
+        public EntryPoint()
+        {
+            subscriptions = new Stack<IDisposable>();
+
+            // Any failure during startup is only logged to the host log, so the plugin object is
+            // still constructed and Dispose still runs.
+            try
+            {
+                // The logger must exist before Main.Run and ShowStartInfo, which write through the
+                // static Log.
+                InitializeComponents();
+                ViewSession.Initialize();
+                Main.Run(subscriptions);
+                ShowStartInfo();
+            }
+            catch (Exception e)
+            {
+                PluginContext.Log.Error(e.Message, e);
+            }
+        }
+
+        private void ShowStartInfo()
+        {
+            try
+            {
+                // Sent at Warning level so it reaches Sentry, whose MinimumEventLevel is Warning;
+                // Information only becomes a breadcrumb.
+                Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", "iiko-ixtano", "0.5.45", "dev");
+            }
+            catch (Exception e)
+            {
+                PluginContext.Log.Error(e.Message, e);
+            }
+        }
+
+        private void InitializeComponents()
+        {
+            InitializeLogger();
+            Ixtano.PluginContext.Initialize();
+        }
+
+        private static void InitializeLogger()
+        {
+            ILogger logger = new LoggerConfiguration()
+                .Enrich.WithProperty("ProjectName", "iiko-ixtano")
+                .Enrich.WithProperty("SourceName", "plugin")
+                .Enrich.WithProperty("ReleaseVersion", "0.5.45")
+                .Enrich.WithProperty("ReleaseType", "dev")
+                .WriteTo
+                .Sentry(item =>
+                {
+                    item.Dsn = "https://00000000000000000000000000000000@sentry.example/1";
+                    item.SendDefaultPii = true;
+                    item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                    item.MaxBreadcrumbs = 300;
+                    item.Environment = "dev";
+                    item.Release = "0.5.45";
+                    item.MinimumBreadcrumbLevel = LogEventLevel.Information;
+                    item.MinimumEventLevel = LogEventLevel.Warning;
+
+                    item.DefaultTags.Add("ProjectName", "iiko-ixtano");
+                    item.DefaultTags.Add("SourceName", "plugin");
+                    item.DefaultTags.Add("ReleaseVersion", "0.5.45");
+                    item.DefaultTags.Add("ReleaseType", "dev");
+
+                    // Reads terminal and restaurant data from the host, so it throws if the host
+                    // operations are unavailable, and startup stops before Main.Run.
+                    AddIikoTags(item);
+                })
+                .WriteTo.IikoSink()
+                .CreateLogger();
+
+            Log.Logger = logger;
+        }
+
+        private static void AddIikoTags(SentrySerilogOptions item)
+        {
+            var hostAgentId = PluginContext.Operations.GetHostAgentId();
+            item.DefaultTags.Add("HostAgentId", hostAgentId.ToString());
+
+            var terminal = PluginContext.Operations.GetHostTerminal();
+            item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+            item.DefaultTags.Add("TerminalName", terminal.Name);
+
+            var restaurant = PluginContext.Operations.GetHostRestaurant();
+
+            item.DefaultTags.Add("RestaurantName", restaurant.Name);
+            item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+        }
+
+        /// <summary>
+        /// Each shutdown step has its own try block, so a failure in one step never prevents the
+        /// later ones.
+        /// </summary>
+        public void Dispose()
+        {
+            try
+            {
+                // InvalidComObjectException is ignored here and in the loop below; other
+                // exceptions are logged.
+                Main.Stop();
+            }
+            catch (System.Runtime.InteropServices.InvalidComObjectException)
+            {
+            }
+            catch (Exception e)
+            {
+                PluginContext.Log.Error(e.Message, e);
+            }
+
+            // Every subscription is popped before its Dispose call, so a subscription that throws
+            // is not retried and the loop always ends.
+            while (subscriptions.Any())
+                try
+                {
+                    subscriptions.Pop().Dispose();
+                }
+                catch (System.Runtime.InteropServices.InvalidComObjectException)
+                {
+                }
+                catch (Exception e)
+                {
+                    PluginContext.Log.Error(e.Message, e);
+                }
+
+            try
+            {
+                ViewSession.Shutdown();
+            }
+            catch (Exception e)
+            {
+
+                PluginContext.Log.Error(e.Message, e);
+
+            }
+
+            // Runs after module shutdown so that errors logged while stopping are still flushed to
+            // Sentry.
+            Log.CloseAndFlush();
+
+
+
+            PluginContext.Log.Info("Plugin stopped.");
+        }
+    }
+}
