@@ -72,25 +72,25 @@ namespace Plugin
                 .Enrich.WithProperty("ReleaseVersion", "0.5.45")
                 .Enrich.WithProperty("ReleaseType", "dev")
                 .WriteTo
-                .Sentry(item =>
+                .Sentry(options =>
                 {
-                    item.Dsn = "https://00000000000000000000000000000000@sentry.example/1";
-                    item.SendDefaultPii = true;
-                    item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                    item.MaxBreadcrumbs = 300;
-                    item.Environment = "dev";
-                    item.Release = "0.5.45";
-                    item.MinimumBreadcrumbLevel = LogEventLevel.Information;
-                    item.MinimumEventLevel = LogEventLevel.Warning;
+                    options.Dsn = "https://00000000000000000000000000000000@sentry.example/1";
+                    options.SendDefaultPii = true;
+                    options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                    options.MaxBreadcrumbs = 300;
+                    options.Environment = "dev";
+                    options.Release = "0.5.45";
+                    options.MinimumBreadcrumbLevel = LogEventLevel.Information;
+                    options.MinimumEventLevel = LogEventLevel.Warning;
 
-                    item.DefaultTags.Add("ProjectName", "iiko-ixtano");
-                    item.DefaultTags.Add("SourceName", "plugin");
-                    item.DefaultTags.Add("ReleaseVersion", "0.5.45");
-                    item.DefaultTags.Add("ReleaseType", "dev");
+                    options.DefaultTags.Add("ProjectName", "iiko-ixtano");
+                    options.DefaultTags.Add("SourceName", "plugin");
+                    options.DefaultTags.Add("ReleaseVersion", "0.5.45");
+                    options.DefaultTags.Add("ReleaseType", "dev");
 
                     // Reads terminal and restaurant data from the host, so it throws if the host
                     // operations are unavailable, and startup stops before Main.Run.
-                    AddIikoTags(item);
+                    AddIikoTags(options);
                 })
                 .WriteTo.IikoSink()
                 .CreateLogger();
@@ -98,19 +98,19 @@ namespace Plugin
             Log.Logger = logger;
         }
 
-        private static void AddIikoTags(SentrySerilogOptions item)
+        private static void AddIikoTags(SentrySerilogOptions options)
         {
             var hostAgentId = PluginContext.Operations.GetHostAgentId();
-            item.DefaultTags.Add("HostAgentId", hostAgentId.ToString());
+            options.DefaultTags.Add("HostAgentId", hostAgentId.ToString());
 
             var terminal = PluginContext.Operations.GetHostTerminal();
-            item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal.Name);
+            options.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal.Name);
 
             var restaurant = PluginContext.Operations.GetHostRestaurant();
 
-            item.DefaultTags.Add("RestaurantName", restaurant.Name);
-            item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+            options.DefaultTags.Add("RestaurantName", restaurant.Name);
+            options.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
         }
 
         /// <summary>
