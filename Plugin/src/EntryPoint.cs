@@ -9,7 +9,6 @@ using Resto.Front.Api.Attributes;
 using Sentry.Serilog;
 using Serilog;
 using Serilog.Events;
-using ILogger = Serilog.ILogger;
 using PluginContext = Resto.Front.Api.PluginContext;
 
 namespace Plugin
@@ -66,7 +65,7 @@ namespace Plugin
 
         private static void InitializeLogger()
         {
-            ILogger logger = new LoggerConfiguration()
+            Log.Logger = new LoggerConfiguration()
                 .Enrich.WithProperty("ProjectName", "iiko-ixtano")
                 .Enrich.WithProperty("SourceName", "plugin")
                 .Enrich.WithProperty("ReleaseVersion", "0.5.45")
@@ -94,8 +93,6 @@ namespace Plugin
                 })
                 .WriteTo.IikoSink()
                 .CreateLogger();
-
-            Log.Logger = logger;
         }
 
         private static void AddIikoTags(SentrySerilogOptions options)
